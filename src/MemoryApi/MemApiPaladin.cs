@@ -1,0 +1,20 @@
+using Common;
+using Dalamud.Game.ClientState.JobGauge.Types;
+using ECommons.DalamudServices;
+
+namespace AEAssist.MemoryApi
+{
+    public partial class MemApiPaladin : IMemApiPaladin
+    {
+        /// <summary>
+        /// The gauge is fetched once here and read by Oath on every access.
+        /// </summary>
+        public MemApiPaladin()
+        {
+            var gagues = Svc.Gauges;
+            _pldGauge = gagues.Get<PLDGauge>();
+        }
+
+        public int Oath => _pldGauge.OathGauge;
+    }
+}
