@@ -1,6 +1,5 @@
 using Common.Define;
 using System.Numerics;
-using AEAssist.Define;
 using Common.Enum;
 using Common.Helper;
 using Common.Helper.Extension;
@@ -39,7 +38,7 @@ namespace AEAssist.MeleePos
 		internal static void DrawCurrentPos(BattleNpc bnpc, CardinalDirection cardinalDirection, Brush brush,Brush BorderBrush, float radius, float percent)
 		{
 			var direction = Maths.GetAngle(bnpc);
-			(int, int) directionRange = Maths.GetAngleRangeForDirection(cardinalDirection);
+			(int, int) directionRange = DrawFunctions.GetAngleRangeForDirection(cardinalDirection);
 			
 			// The cone radius scales by percent. For example, radius 3 at 0.5 draws 1.5.
 			DrawFunctions.ActorConeXz(bnpc, radius * percent, 

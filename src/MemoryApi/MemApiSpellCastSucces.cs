@@ -6,7 +6,6 @@ using Dalamud.Logging;
 using Common;
 using Common.Helper;
 using Common.Helper.Extension;
-using XIVAuras.Aura;
 using Action = Lumina.Excel.GeneratedSheets.Action;
 using Common.Define;
 using ECommons.DalamudServices;

@@ -1,16 +1,12 @@
 using Common;
-using AEAssist.CombatRoutine.Trigger;
 using ECommons.DalamudServices;
-using Common.Language;
 using System.Collections.Generic;
 using Dalamud.Data;
 using System.Linq;
 using Lumina.Excel.GeneratedSheets;
 using System.Runtime.InteropServices;
 using System;
-using Serilog.Data;
 using System.Collections.Concurrent;
-using AEAssist.Helper;
 using Common.Helper;
 
 namespace AEAssist.MemoryApi;
@@ -45,6 +41,7 @@ public unsafe partial class MemApiZoneInfo : IMemApiZoneInfo
         var contentFinderTypesExcelSheet = dataManager.GetExcelSheet<ContentFinderCondition>();
         var mapsExcelSheet = dataManager.GetExcelSheet<Map>();
         _mZoneInfoDict.Clear();
+        _mMapInfoDict.Clear();
         // Key 0 always holds Unknown as the lookup fallback, so a sheet row with id 0 is skipped
         // by the check below.
         _mZoneInfoDict[0] = ZoneInfo.Unknown;

@@ -1,4 +1,3 @@
-using Dalamud.Game.Text.SeStringHandling.Payloads;
 using Dalamud.Plugin.Ipc;
 using ECommons.DalamudServices;
 using Common;

@@ -1,0 +1,11 @@
+namespace Common.Enum
+{
+    /// <summary>
+    /// The expansion tabs of the Trust window, in tab order.
+    /// </summary>
+    public enum TrustVersion
+    {
+        ShadowBringers,
+        EndWalker,
+    }
+}

@@ -1,0 +1,7 @@
+namespace AEAssist.MemoryApi
+{
+    public partial class MemApiSpellCastInfo
+    {
+        private uint _lastSpellId;
+    }
+}
