@@ -154,8 +154,12 @@ namespace AEAssist.MemoryApi
                 return;
 
             SpellCastTime[spell.RowId] = Now();
+            if (_increaseDamageSpellList.Contains(spell.RowId))
+                _increaseDamageSpell[spell.RowId] = new Castinfo() { ActionId = spell.RowId, SuccesTime = Now() };
             if (spell.CooldownGroup == 58 || spell.AdditionalCooldownGroup == 58)
             {
+                // The GCD that just ended is kept with the abilities used after it.
+                _gcdInfo = new GcdInfo() { Gcd = _lastGcd, Ability = new Dictionary<int, Castinfo>(_ability) };
                 _lastGcd = new Castinfo(){
                     ActionId = spell.RowId,
                     SuccesTime = Now()
@@ -277,7 +281,7 @@ namespace AEAssist.MemoryApi
             LogHelper.Info("[SpellCast] " + msg);
         }
 
-        private static GcdInfo _gcdInfo;
+        private static GcdInfo _gcdInfo = new GcdInfo();
 
         /// <summary>
         /// Uses Add on the caller's dictionary, so a key already present throws.
