@@ -132,11 +132,11 @@ namespace Dalamud.Data
 {
     public class DataManager
     {
-        public DataManager(Lumina.GameData gameData) => GameData = gameData;
+        readonly Lumina.GameData gameData;
 
-        public Lumina.GameData GameData { get; }
+        public DataManager(Lumina.GameData gameData) => this.gameData = gameData;
 
-        public ExcelSheet<T> GetExcelSheet<T>() where T : ExcelRow => GameData.GetExcelSheet<T>();
+        public ExcelSheet<T> GetExcelSheet<T>() where T : ExcelRow => gameData.GetExcelSheet<T>();
     }
 }
 

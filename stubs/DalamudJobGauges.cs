@@ -29,7 +29,6 @@ namespace Dalamud.Game.ClientState.JobGauge.Enums
     public enum Kaeshi : byte
     {
         None = 0,
-        Higanbana = 1,
     }
 }
 

@@ -115,7 +115,7 @@ public sealed unsafe class GameHost
     public int DrawFrame() => PluginInterface.UiBuilder.DrawFrame();
 
     /// <summary>Calls the function at the address, through its detour while one is hooked.</summary>
-    public object Call(nint address, params object[] args) =>
+    object Call(nint address, params object[] args) =>
         (Detours.TryGetValue(address, out var detour) ? detour : Functions[address]).DynamicInvoke(args);
 
     public bool UseAction(ActionType type, uint actionId, ulong targetId)

@@ -61,6 +61,7 @@ public class TrustTests
         s.Host.RunFrame();
 
         Assert.Equal(new[] { "ContentsFinderConfirm:8" }, Callbacks(s));
+        Assert.Empty(s.Host.Detours);
     }
 
     [Fact]
