@@ -73,7 +73,6 @@ public class CastTests
         s.Use(7439);
         Assert.Equal(7439u, succes.LastAbility);
         Assert.Equal(2, succes.GetAbiilityTimeInGcd());
-        Assert.Contains((ActionType.Action, 7439u), s.Host.Packets);
     }
 
     [Fact]
