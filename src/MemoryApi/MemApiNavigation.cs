@@ -166,7 +166,7 @@ public class MemApiNavigation : IMemApiNavigation
             var aethernetName = row.AethernetName.Value?.Name;
             var placeNameName = row.PlaceName.Value?.Name;
                 
-            if (terriId != territoryId) 
+            if (terriId != territoryId || !isAetheryte) 
                 continue;
                 
             var name = placeNameName ?? aethernetName;

@@ -272,8 +272,8 @@ namespace AEAssist.MemoryApi
 
         public void Dispose()
         {
-            WriteActionPacketData.Dispose();
-            WriteActionPacketData_GT.Dispose();
+            WriteActionPacketData?.Dispose();
+            WriteActionPacketData_GT?.Dispose();
         }
 
         private void Debug(string msg)

@@ -46,8 +46,9 @@ public class MemApi_Teleport : IMemoryAPITeleport
         }
         catch (System.Exception ex)
         {
-            // An exception is only logged, and the method then returns true.
+            // An exception is logged, and the teleport counts as failed.
             LogHelper.Error(ex.ToString());
+            return false;
         }
 
         return true;
