@@ -49,7 +49,7 @@ namespace AEAssist
             Core.RegisterInstance<IMemApiSendMessage>(new MemApiSendMessage());
             Core.RegisterInstance<IMemApiParty>(new MemApiParty());
             Core.RegisterInstance<IMemApiZoneInfo>(new MemApiZoneInfo());
-            Core.RegisterInstance<IMemoryAPITeleport>(new MemApi_Teleport());
+            Core.RegisterInstance<IMemoryAPITeleport>(new MemApiTeleport());
             Core.RegisterInstance<IMemApiNavigation>(new MemApiNavigation());
             Core.RegisterInstance<IMemApiSpellCastInfo>(new MemApiSpellCastInfo());
             Core.RegisterInstance<IMemApiSpellCastSucces>(_spellCastSucces = new MemApiSpellCastSucces());

@@ -7,12 +7,12 @@ using Lumina.Excel.GeneratedSheets;
 
 namespace AEAssist.MemoryApi;
 
-public class MemApi_Teleport : IMemoryAPITeleport
+public class MemApiTeleport : IMemoryAPITeleport
 {
     readonly ICallGateSubscriber<uint, byte, bool> teleportIpc;
     readonly ICallGateSubscriber<bool> showChatMessageIpc;
 
-    public MemApi_Teleport()
+    public MemApiTeleport()
     {
         teleportIpc = Svc.PluginInterface.GetIpcSubscriber<uint, byte, bool>("Teleport");
         showChatMessageIpc = Svc.PluginInterface.GetIpcSubscriber<bool>("Teleport.ChatMessage");
