@@ -11,8 +11,7 @@ namespace AEAssist.MemoryApi
         /// </summary>
         public MemApiPaladin()
         {
-            var gagues = Svc.Gauges;
-            _pldGauge = gagues.Get<PLDGauge>();
+            _pldGauge = Svc.Gauges.Get<PLDGauge>();
         }
 
         public int Oath => _pldGauge.OathGauge;

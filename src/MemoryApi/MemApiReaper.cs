@@ -10,8 +10,7 @@ namespace AEAssist.MemoryApi
         {
             // The gauge is fetched once here, so Svc must already be initialised. Every property
             // below reads through this one instance.
-            var jobGauge = Svc.Gauges   ;
-            _jobGauge = jobGauge.Get<RPRGauge>();
+            _jobGauge = Svc.Gauges.Get<RPRGauge>();
         }
         public int ShroudGauge => _jobGauge.Shroud;
         public int SoulGauge => _jobGauge.Soul;

@@ -11,8 +11,7 @@ namespace AEAssist.MemoryApi
     {
         public MemApiSummoner()
         {
-            var jobGauge = Svc.Gauges;
-            _jobGauge = jobGauge.Get<SMNGauge>();
+            _jobGauge = Svc.Gauges.Get<SMNGauge>();
         }
         public int TranceTimer => _jobGauge.AttunmentTimerRemaining;
         public bool HasAetherflowStacks => _jobGauge.HasAetherflowStacks;
