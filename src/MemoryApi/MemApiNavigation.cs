@@ -24,7 +24,7 @@ public class MemApiNavigation : IMemApiNavigation
             return;
 
         if (territoryId != -1 &&
-            territoryId != (long)Core.Get<IMemApiZoneInfo>().GetCurrTerrId())
+            territoryId != Core.Get<IMemApiZoneInfo>().GetCurrTerrId())
         {
             if (!TeleportTo(territoryId))
                 return;

@@ -24,12 +24,12 @@ namespace AEAssist.MemoryApi
 
         public int Addersgall()
         {
-            return (int)_sgeGauge!.Addersgall;
+            return _sgeGauge!.Addersgall;
         }
 
         public int Addersting()
         {
-            return (int)_sgeGauge!.Addersting;
+            return _sgeGauge!.Addersting;
         }
 
         public bool Eukrasia()

@@ -45,17 +45,17 @@ public unsafe partial class MemApiZoneInfo : IMemApiZoneInfo
         // Key 0 always holds Unknown as the lookup fallback, so a sheet row with id 0 is skipped
         // by the check below.
         _mZoneInfoDict[0] = ZoneInfo.Unknown;
-        var ZoneList = territoryTypesExcelSheet.ToList().ToList();
-        foreach (var zone in ZoneList)
+        var zoneList = territoryTypesExcelSheet.ToList();
+        foreach (var zone in zoneList)
         {
             LogHelper.Info($"FindZone: {zone.RowId},{zone.Bg.RawString},{zone.ContentFinderCondition.Row}");
             // Row ids are cut to ushort, and on a clash the first row is kept. MapBaseName is the
             // last segment of Bg, e.g. "a/b/c" gives "c".
-            if (!_mZoneInfoDict.ContainsKey((ushort)(uint)zone.RowId))
-                _mZoneInfoDict.Add((ushort)(uint)zone.RowId, new ZoneInfo((uint)zone.RowId, zone.Bg.RawString.Split('/').Last(), zone.ContentFinderCondition.Row));
+            if (!_mZoneInfoDict.ContainsKey((ushort)zone.RowId))
+                _mZoneInfoDict.Add((ushort)zone.RowId, new ZoneInfo(zone.RowId, zone.Bg.RawString.Split('/').Last(), zone.ContentFinderCondition.Row));
         }
 
-        var mapsList = mapsExcelSheet.ToList().ToList();
+        var mapsList = mapsExcelSheet.ToList();
 
         foreach (var map in mapsList)
         {
