@@ -46,12 +46,12 @@ namespace AEAssist.MeleePos
 			float arrowAngle = angle + actor.Rotation;
 
 			//position of arrowhead
-			float barrowRadius = radius * (1 - scale);
-			Vector3 arrowPos = actor.Position + new Vector3(barrowRadius * (float)Math.Sin(arrowAngle), 0,
-				barrowRadius * (float)Math.Cos(arrowAngle));
+			float arrowBaseRadius = radius * (1 - scale);
+			Vector3 arrowPos = actor.Position + new Vector3(arrowBaseRadius * (float)Math.Sin(arrowAngle), 0,
+				arrowBaseRadius * (float)Math.Cos(arrowAngle));
 
 			//side lengths of arrowhead
-			float sideLength = radius - barrowRadius;
+			float sideLength = radius - arrowBaseRadius;
 
 			// Starting and ending at the base centre closes the head. At scale 1 only the three
 			// head points are drawn.
@@ -169,7 +169,7 @@ namespace AEAssist.MeleePos
 		/// 50 gives (270, 315). A boundary value takes the first branch that matches. Angles
 		/// outside 0..360 fall through to (0, 0).
 		/// </summary>
-		internal static (int,int) Get18PieForAngle(float a) {
+		internal static (int,int) GetEighthPieForAngle(float a) {
 			if (Maths.InRange(a, 315, 360)){
 				return (0, 45);
 			}else if (Maths.InRange(a, 0, 45)){

@@ -35,7 +35,7 @@ namespace AEAssist.MeleePos
 			}
 		}
 
-		internal static void DrawCurrentPos(BattleNpc bnpc, CardinalDirection cardinalDirection, Brush brush,Brush BorderBrush, float radius, float percent)
+		internal static void DrawCurrentPos(BattleNpc bnpc, CardinalDirection cardinalDirection, Brush brush,Brush borderBrush, float radius, float percent)
 		{
 			var direction = Maths.GetAngle(bnpc);
 			(int, int) directionRange = DrawFunctions.GetAngleRangeForDirection(cardinalDirection);
