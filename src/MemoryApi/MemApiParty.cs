@@ -66,7 +66,7 @@ public partial class MemApiParty : IMemApiParty
             if (Svc.Condition[ConditionFlag.DutyRecorderPlayback])
             {
                 // Only one character is read: "<3>" gives 3. "<0>" never matches and gives null.
-                if (uint.TryParse(pronoun.Substring(1, 1), out var ui))
+                if (uint.TryParse(pronoun.Substring(1, 1), out var slot))
                 {
                     var index = 0;
                     foreach (var obj in Svc.Objects)
@@ -74,7 +74,7 @@ public partial class MemApiParty : IMemApiParty
                         if (obj is PlayerCharacter character)
                         {
                             index++;
-                            if (index == ui)
+                            if (index == slot)
                                 return (GameObject*)character.Address;
                         }
                     }

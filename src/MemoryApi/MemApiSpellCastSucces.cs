@@ -325,9 +325,9 @@ namespace AEAssist.MemoryApi
             // The recast is converted from seconds to milliseconds. For example, 5000 elapsed
             // against a 60 s recast (60000) returns 5000 ms. Once the elapsed value reaches the
             // recast, the result is zero.
-            long SpellCdTme = Now() - castInfo.SuccesTime;
-            long CdGroupDown = (long)TimeSpan.FromSeconds(ActionManager.Instance()->GetRecastTime(ActionType.Action, spell)).TotalMilliseconds;
-            return  SpellCdTme < CdGroupDown ? TimeSpan.FromMilliseconds(SpellCdTme) : TimeSpan.Zero;
+            long elapsed = Now() - castInfo.SuccesTime;
+            long recast = (long)TimeSpan.FromSeconds(ActionManager.Instance()->GetRecastTime(ActionType.Action, spell)).TotalMilliseconds;
+            return  elapsed < recast ? TimeSpan.FromMilliseconds(elapsed) : TimeSpan.Zero;
         }
 
         public bool IsRecentlyUsed(uint id)
