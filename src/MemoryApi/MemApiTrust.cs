@@ -48,12 +48,12 @@ namespace AEAssist.MemoryApi
         public void Dispose()
         {
             // 确认对话框自动点击Yes
-            TrustFunc.RemovAutoSelectYesContentsFinderConfirmEvent();
+            TrustFunc.RemoveAutoSelectYesContentsFinderConfirmEvent();
         }
 
         public void GetDungeonTodoList(List<bool> list)
         {
-            TrustFunc.GetToDolistInfo(list);
+            TrustFunc.GetToDoListInfo(list);
         }
 
         /// <summary>

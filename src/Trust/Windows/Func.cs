@@ -87,7 +87,7 @@ namespace AEAssist.Trust.Windows
             Svc.Framework.Update += OnFrameworkUpdate;
         }
 
-        public static void RemovAutoSelectYesContentsFinderConfirmEvent()
+        public static void RemoveAutoSelectYesContentsFinderConfirmEvent()
         {
             Svc.Framework.Update -= OnFrameworkUpdate;
         }
@@ -96,7 +96,7 @@ namespace AEAssist.Trust.Windows
         /// Appends one flag per objective of the to-do list, true once done. Nothing is added while
         /// the list is not shown.
         /// </summary>
-        public static void GetToDolistInfo(List<bool> list)
+        public static void GetToDoListInfo(List<bool> list)
         {
             var addon = Addon("ToDoList");
             if (!IsReady(addon))
