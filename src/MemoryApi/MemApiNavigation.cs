@@ -160,7 +160,6 @@ public class MemApiNavigation : IMemApiNavigation
         foreach (var row in list)
         {
             var rowId = row.RowId;
-            var terriName = row.Territory.Value?.Name;
             var terriId = row.Territory.Value?.RowId;
             var isAetheryte = row.IsAetheryte;
             var aethernetName = row.AethernetName.Value?.Name;
