@@ -48,8 +48,6 @@ namespace AEAssist.MeleePos
 		}
 		internal static void DrawCircle(BattleNpc bnpc, Brush brush, float radius)
 		{
-			#region Execute
-
 			// The arc points go into the current window draw list's path. The stroke and clear
 			// below consume them with the brush thickness instead of shape.Done().
 			var shape = new ConvexShape(brush);
@@ -58,8 +56,6 @@ namespace AEAssist.MeleePos
 			ImDrawListPtr list = ImGui.GetWindowDrawList();
 			list.PathStroke(ImGui.GetColorU32(brush.Color), default, brush.Thickness);
 			list.PathClear();
-
-			#endregion
 		}
 	}
 }
